@@ -25,5 +25,13 @@ namespace NotaDeEntregaGarleLin
             }
             return Entity;
         }
+
+        /// <summary>
+        /// Converts a non-null value to the property's type; a Nullable&lt;T&gt; property gets a T.
+        /// </summary>
+        public static object ChangeType(object Val, Type PropertyType)
+        {
+            return Convert.ChangeType(Val, Nullable.GetUnderlyingType(PropertyType) ?? PropertyType);
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using NotaDeEntrega.ClasesGenericas;
 using NotaDeEntrega.DA.DA;
 
 namespace NotaDeEntrega.DA

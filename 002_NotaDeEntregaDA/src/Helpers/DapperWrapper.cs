@@ -1,5 +1,6 @@
 using Dapper;
 using NotaDeEntrega.DA;
+using NotaDeEntregaGarleLin;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
