@@ -55,6 +55,13 @@ namespace NotaDeEntrega.Tests
 
             q = ReflectiveQueryCreator.Select(new Producto(), new SqlParam("Id", 1, Separator: SqlClauseSeparator.OR));
             Assert.Equal("SELECT Id, Nombre FROM Productos WHERE (Id = @Id)", q.QueryString);
+
+            q = ReflectiveQueryCreator.Select(new Producto(),
+                new SqlParam("Id", 3, SqlComparision.GreaterThanOrEqualTo),
+                new SqlParam("Id", 7, SqlComparision.LesserThanOrEqualTo));
+            Assert.Equal("SELECT Id, Nombre FROM Productos WHERE (Id >= @Id) AND (Id <= @Id2)", q.QueryString);
+            Assert.Equal(3, q.Parameters.Get<int>("Id"));
+            Assert.Equal(7, q.Parameters.Get<int>("Id2"));
         }
 
         [Fact]
@@ -77,6 +84,11 @@ namespace NotaDeEntrega.Tests
             Query q = ReflectiveQueryCreator.Update(p, new SqlParam("Id", 7, SqlComparision.NotEqual));
             Assert.Equal("UPDATE Productos SET Nombre = @Nombre, Precio = @Precio WHERE (Id <> @Id)", q.QueryString);
             Assert.Equal(7, q.Parameters.Get<int>("Id"));
+
+            q = ReflectiveQueryCreator.Update(p, new SqlParam("Nombre", "Bolsa"));
+            Assert.Equal("UPDATE Productos SET Nombre = @Nombre, Precio = @Precio WHERE (Nombre = @Nombre2)", q.QueryString);
+            Assert.Equal("Caja", q.Parameters.Get<string>("Nombre"));
+            Assert.Equal("Bolsa", q.Parameters.Get<string>("Nombre2"));
         }
     }
 }

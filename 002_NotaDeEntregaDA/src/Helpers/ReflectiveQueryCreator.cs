@@ -158,14 +158,18 @@ namespace NotaDeEntrega.DA.Helpers
         {
             foreach (SqlParam p in Params)
             {
-                // A column used twice adds the same Dapper parameter name twice, so only one value
-                // is bound for both clauses.
-                Query.QueryString += "(" + p.Name + " " + p.Comparision.ToDescriptionString() + " @" + p.Name + ") ";
+                // A column already bound in this query (an earlier clause or an UPDATE's SET) gets
+                // a numbered parameter name, so each clause keeps its own value.
+                string ParamName = p.Name;
+                for (int i = 2; Query.Parameters.ParameterNames.Contains(ParamName); i++)
+                    ParamName = p.Name + i;
+
+                Query.QueryString += "(" + p.Name + " " + p.Comparision.ToDescriptionString() + " @" + ParamName + ") ";
 
                 if (p.Comparision == SqlComparision.Like)
-                    Query.Parameters.Add(p.Name, "%" + p.Value + "%");
+                    Query.Parameters.Add(ParamName, "%" + p.Value + "%");
                 else
-                    Query.Parameters.Add(p.Name, p.Value);
+                    Query.Parameters.Add(ParamName, p.Value);
 
                 // Enum ToString gives the member name, which equals the SQL keyword here.
                 Query.QueryString += p.Separator + " ";

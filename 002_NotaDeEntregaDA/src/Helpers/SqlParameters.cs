@@ -15,7 +15,8 @@ namespace NotaDeEntrega.DA.Helpers
     }
 
     /// <summary>
-    /// One WHERE condition; Name is used both as the column name and as the Dapper parameter name.
+    /// One WHERE condition; Name is the column name and the Dapper parameter name, numbered when
+    /// the query already has a parameter of that name.
     /// </summary>
     public class SqlParam : IParam
     {
